@@ -1,0 +1,7 @@
+/// <summary>
+/// Score is the only leaderboard name defined here.
+/// </summary>
+public enum LeaderboardNames
+{
+    Score
+}
