@@ -16,6 +16,8 @@ public class LevelMenu : MonoBehaviour {
 
     public void LoadScene(string name)
     {
+        SimpleUI.Instance.FadeOut(FadeScreen, 1.0f);
+        SimpleUI.Instance.LoadLevelDelay(name, 1.0f);
     }
 
     /// <summary>
