@@ -1,18 +1,11 @@
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-/// <summary>
-/// Tweens for the menus. A new tween on an object stops the one it had running.
-/// </summary>
 public class SimpleUI : MonoBehaviour
 {
     public static SimpleUI Instance;
-
-    private Dictionary<GameObject, int> tweens = new Dictionary<GameObject, int>();
-    private int tweenCount;
 
     void Awake()
     {
@@ -51,18 +44,13 @@ public class SimpleUI : MonoBehaviour
 
     private IEnumerator Tween(GameObject target, float time, System.Action<float> step, bool hideAtEnd)
     {
-        int id = ++tweenCount;
-        tweens[target] = id;
-        for (float t = 0; tweens[target] == id; t += Time.deltaTime)
+        for (float t = 0; t < time; t += Time.deltaTime)
         {
-            step(t < time ? t / time : 1);
-            if (t >= time)
-            {
-                target.SetActive(!hideAtEnd);
-                yield break;
-            }
+            step(t / time);
             yield return null;
         }
+        step(1);
+        target.SetActive(!hideAtEnd);
     }
 
     private static Color Alpha(Color color, float alpha)
