@@ -8,14 +8,14 @@ public class MenuTests : SceneTest
     [Fact]
     public void PanelsScaleInAndOutAndHomeReloadsTheMenu()
     {
-        PlayerPrefs.SetInt("menu", 2);
         Engine.Load(1);
-        Do("wait 0.6");
+        Do("wait 0.1", "click MainMenu.CreditsButtonPressed", "click MainMenu.PlayButtonPressed", "wait 0.6");
         Assert.Equal(1, Find("CreditsMenu").transform.localScale.x);
-        Assert.True(Find("FadeScreen").activeSelf);
-        Do("wait 1", "click MainMenu.PlayButtonPressed", "wait 0.6");
-        Assert.False(Find("FadeScreen").activeSelf);
         Assert.Equal(1, Find("LevelSelectMenu").transform.localScale.x);
+        Assert.True(Find("FadeScreen").activeSelf);
+        Do("wait 1");
+        Assert.False(Find("FadeScreen").activeSelf);
+        PlayerPrefs.SetInt("menu", 2);
         Do("click MainMenu.BoxOutButtonPressed", "wait 0.3");
         Assert.False(Find("LevelSelectMenu").activeSelf);
         Assert.False(Find("CreditsMenu").activeSelf);
