@@ -652,7 +652,7 @@ namespace UnityEngine.UI
     public class Image : Component
     {
         public Sprite sprite;
-        public Color color;
+        public Color color = new Color(1, 1, 1, 1);
     }
 }
 
