@@ -96,8 +96,8 @@ public static class Scenes
         managers.AddComponent<ScoreManager>();
         SoundManager sound = managers.AddComponent<SoundManager>();
         sound.audioSource = managers.AddComponent<AudioSource>();
-        sound.turnSound = new AudioClip { name = "turn", length = 0.2f };
-        sound.gemSound = new AudioClip { name = "gem", length = 0.3f };
+        sound.turnSound = new AudioClip { length = 0.2f };
+        sound.gemSound = new AudioClip { length = 0.3f };
 
         GameManager game = Make("GameManager").AddComponent<GameManager>();
         game.cubeSprites = Enumerable.Range(0, 12).Select(i => new Sprite { name = "cube" + i }).ToList();
