@@ -19,7 +19,7 @@ public class AdScene : MonoBehaviour
         else
         {
             panelQ.SetActive(false);
-            StartCoroutine(Stopppp());
+            StartCoroutine(StartAdsAndLoadMenu());
 
         }
     }
@@ -31,15 +31,15 @@ public class AdScene : MonoBehaviour
     {
         Advertisements.Instance.SetUserConsent(false);
         panelQ.SetActive(false);
-        StartCoroutine(Stopppp());
+        StartCoroutine(StartAdsAndLoadMenu());
     }
     public void Relevant()
     {
         Advertisements.Instance.SetUserConsent(true);
         panelQ.SetActive(false);
-        StartCoroutine(Stopppp());
+        StartCoroutine(StartAdsAndLoadMenu());
     }
-    IEnumerator Stopppp()
+    IEnumerator StartAdsAndLoadMenu()
     {
          
             rB.SetActive(true);
