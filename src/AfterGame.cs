@@ -4,14 +4,14 @@ using UnityEngine.UI;
 
 public class AfterGame : MonoBehaviour {
 
-    public void ButtonGo(int p1s2)
+    public void ButtonGo(int menu)
     {
      
             
             SceneManager.LoadScene(1);
             // MainMenu.Start reads this value. LoadScene completes on the next frame, so the value
             // is still saved first.
-            PlayerPrefs.SetInt("menu", p1s2);
+            PlayerPrefs.SetInt("menu", menu);
 
         
     }

@@ -103,11 +103,11 @@ public class CharacterManager : MonoBehaviour {
         }
     }
 
-    public void PlayGame(GameObject gg)
+    public void PlayGame(GameObject button)
     {
         audioS.Play();
         // Button names are 1-based numbers, so "3" selects index 2. A non-numeric name throws.
-        int x = int.Parse(gg.name) - 1;
+        int x = int.Parse(button.name) - 1;
 
         if (skinItem[x].boughtitem >= 1)
         {
@@ -137,9 +137,9 @@ public class CharacterManager : MonoBehaviour {
     /// Buying a skin that is already owned changes nothing. Having exactly the price is enough: 30
     /// coins buy a 30-coin skin and leave 0.
     /// </summary>
-    public void BuyItem(GameObject gg)
+    public void BuyItem(GameObject button)
     {
-        int x = int.Parse(gg.name) - 1;
+        int x = int.Parse(button.name) - 1;
 
         if (skinItem[x].price <= money)
         {
