@@ -52,26 +52,26 @@ public class PlayerManager : ManagerBase
 	public void clearTrail(){
 		GetComponentInChildren<TrailRenderer>().time = 0;
 	}
-    private bool f = false;
+    private bool held = false;
     // Update is called once per frame
     void Update()
     {
         if (!awake)
         {
-            // Clearing f stops a press held while asleep from turning the player after it wakes.
-            f = false;
+            // Clearing held stops a press held while asleep from turning the player after it wakes.
+            held = false;
             return;
         }
         if (Input.GetKeyDown(KeyCode.Space) || Input.GetMouseButtonDown(0))
         {
-            f = true;
+            held = true;
         }
         if (Input.GetKeyUp(KeyCode.Space) || Input.GetMouseButtonUp(0))
         {
-            f = false;
+            held = false;
         }
 
-        if (f)
+        if (held)
         {
             turnPlayer();
         }
