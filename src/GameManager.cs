@@ -364,8 +364,9 @@ public class GameManager : ManagerBase
     }
 
     /// <summary>
-    /// Each new block has scale 8. With a previous scale of 6, ff = 6 and gg = 7; after that, ff =
-    /// 7 and gg = 8. The block is raised by gg-1 to gg and shifted sideways by up to ff.
+    /// Each new block has scale 8. With a previous scale of 6, maxShift = 6 and maxRise = 7; after
+    /// that, maxShift = 7 and maxRise = 8. The block is raised by maxRise-1 to maxRise and shifted
+    /// sideways by up to maxShift.
     /// </summary>
     private void spawnPath()
     {
@@ -378,35 +379,35 @@ public class GameManager : ManagerBase
 
         newPathBlock.transform.localScale = new Vector3(scale, scale, 1);
         
-        float ff = ((pathScale + scale) / 2) - 1;
-        float gg = ((pathScale + scale) / 2);
-        // The first block after the start block always goes ff to the left. Later blocks pick a
-        // side at random, since Range(0, 2) gives 0 or 1.
+        float maxShift = ((pathScale + scale) / 2) - 1;
+        float maxRise = ((pathScale + scale) / 2);
+        // The first block after the start block always goes maxShift to the left. Later blocks pick
+        // a side at random, since Range(0, 2) gives 0 or 1.
         if (getPathCount() == 1)
         {
-            newPathBlock.transform.position = (pathPosition + new Vector3(-ff, Random.Range(gg - 1, gg), 0));
+            newPathBlock.transform.position = (pathPosition + new Vector3(-maxShift, Random.Range(maxRise - 1, maxRise), 0));
             
         }
         else
         {
-            int ff_s = Random.Range(0, 2);
+            int side = Random.Range(0, 2);
             
-            if (ff_s == 1)
+            if (side == 1)
             {
-                newPathBlock.transform.position = (pathPosition + new Vector3(Random.Range(-ff, 0), Random.Range(gg - 1, gg), 0));
+                newPathBlock.transform.position = (pathPosition + new Vector3(Random.Range(-maxShift, 0), Random.Range(maxRise - 1, maxRise), 0));
             } else
             {
-                newPathBlock.transform.position = (pathPosition + new Vector3(Random.Range(0, ff), Random.Range(gg - 1, gg), 0));
+                newPathBlock.transform.position = (pathPosition + new Vector3(Random.Range(0, maxShift), Random.Range(maxRise - 1, maxRise), 0));
             }          
         }
 
         spawnedTiles += 1;
 
-        // Range(0, 6) gives 0 to 5, so a block carries qq + 1 gems. Each count from 1 to 6 has a
-        // chance of 1/6.
-        int qq = UnityEngine.Random.Range(0, 6);
+        // Range(0, 6) gives 0 to 5, so a block carries extraGems + 1 gems. Each count from 1 to 6
+        // has a chance of 1/6.
+        int extraGems = UnityEngine.Random.Range(0, 6);
 
-        if (qq == 5)
+        if (extraGems == 5)
         {
 
             newPathBlock.GetComponent<SquareManager>().spawnGem();
@@ -416,7 +417,7 @@ public class GameManager : ManagerBase
             newPathBlock.GetComponent<SquareManager>().spawnGem();
             newPathBlock.GetComponent<SquareManager>().spawnGem();
         }
-        else if (qq == 4)
+        else if (extraGems == 4)
         {
             newPathBlock.GetComponent<SquareManager>().spawnGem();
             newPathBlock.GetComponent<SquareManager>().spawnGem();
@@ -424,20 +425,20 @@ public class GameManager : ManagerBase
             newPathBlock.GetComponent<SquareManager>().spawnGem();
             newPathBlock.GetComponent<SquareManager>().spawnGem();
         }
-        else if (qq == 3)
+        else if (extraGems == 3)
         {
             newPathBlock.GetComponent<SquareManager>().spawnGem();
             newPathBlock.GetComponent<SquareManager>().spawnGem();
             newPathBlock.GetComponent<SquareManager>().spawnGem();
             newPathBlock.GetComponent<SquareManager>().spawnGem();
         }
-        else if (qq == 2)
+        else if (extraGems == 2)
         {
             newPathBlock.GetComponent<SquareManager>().spawnGem();
             newPathBlock.GetComponent<SquareManager>().spawnGem();
             newPathBlock.GetComponent<SquareManager>().spawnGem();
         }
-        else if (qq == 1)
+        else if (extraGems == 1)
         {
             newPathBlock.GetComponent<SquareManager>().spawnGem();
             newPathBlock.GetComponent<SquareManager>().spawnGem();
