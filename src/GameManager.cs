@@ -62,7 +62,7 @@ public class GameManager : ManagerBase
 
     //Time variables
     private float t;
-    private float tutorial;
+    private float turnInterval;
     private int tutcount;
     // Private methods
     
@@ -318,23 +318,23 @@ public class GameManager : ManagerBase
                     playerManager.awakePlayer();
                   
                     tutcount = 0;
-                    tutorial = 1;
+                    turnInterval = 1;
                     t = 0;
                     gameState = GameState.tutorial;
                 }
                 
                 break;
             case GameState.tutorial:
-                // Seven automatic turns, one per second (tutorial = 1). Subtracting instead of
+                // Seven automatic turns, one per second (turnInterval = 1). Subtracting instead of
                 // zeroing keeps leftover time, so turns stay one second apart.
                 if(tutcount < 7)
                 {
                     t += Time.deltaTime;
-                    if (t >= tutorial)
+                    if (t >= turnInterval)
                     {
                         playerManager.turnPlayer();
                         tutcount += 1;
-                        t -= tutorial;
+                        t -= turnInterval;
                     }
                 } else
                 {
