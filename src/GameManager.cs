@@ -159,9 +159,8 @@ public class GameManager : ManagerBase
                 if (t < 1)
                 {
                     t += Time.deltaTime;
-                    float _maskScale = easyEasing.linearTween(t, 0, 1, 1);
-                    Color alph = new Color(_maskScale, _maskScale, _maskScale, 1);
-                    maskImage.color = alph;
+                    float brightness = easyEasing.linearTween(t, 0, 1, 1);
+                    maskImage.color = new Color(brightness, brightness, brightness, 1);
                 }
                 else
                 {
@@ -296,8 +295,7 @@ public class GameManager : ManagerBase
                     // Stretching it to 10 by 17 leaves room for the automatic tutorial run.
                     GameObject cubePath = pathList.Find(o =>
                     {
-                        bool active = true;
-                        return o.gameObject.activeInHierarchy == active;
+                        return o.activeInHierarchy;
                     });
                     cubePath.transform.localScale = new Vector3(10, 17, 1);
                 }
@@ -458,13 +456,10 @@ public class GameManager : ManagerBase
 
     private int getPathCount()
     {
-        int i = 0;
-        i += pathList.FindAll(o =>
+        return pathList.FindAll(o =>
         {
-            bool active = true;
-            return o.gameObject.activeInHierarchy == active;
+            return o.activeInHierarchy;
         }).Count;
-        return i;
     }
 
     /// <summary>
@@ -472,12 +467,10 @@ public class GameManager : ManagerBase
     /// </summary>
     private GameObject getPathBlock()
     {
-        GameObject returnObject = pathList.Find(o =>
+        return pathList.Find(o =>
         {
-            return !o.gameObject.activeInHierarchy;
+            return !o.activeInHierarchy;
         });
-
-        return returnObject;
 
     }
 
