@@ -161,7 +161,7 @@ public class CharacterManager : MonoBehaviour {
         else
         {
             // With too few coins, the credits menu opens instead.
-            SimpleUI.Instance.ScaleTo(CreditsMenu, new Vector3(1, 1, 1), 0.5f);
+            SimpleUI.Instance.ScaleTo(CreditsMenu, Vector3.one, 0.5f);
         }
     }
 }

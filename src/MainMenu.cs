@@ -79,7 +79,7 @@ public class MainMenu : MonoBehaviour {
 
     public void PlayButtonPressed()
     {
-        SimpleUI.Instance.ScaleTo(LevelSelectMenu, new Vector3(1, 1, 1), 0.5f);
+        SimpleUI.Instance.ScaleTo(LevelSelectMenu, Vector3.one, 0.5f);
     }
 
 
@@ -111,7 +111,7 @@ public class MainMenu : MonoBehaviour {
 
     public void CreditsButtonPressed()
     {
-        SimpleUI.Instance.ScaleTo(CreditsMenu, new Vector3(1, 1, 1), 0.5f);
+        SimpleUI.Instance.ScaleTo(CreditsMenu, Vector3.one, 0.5f);
     }
 
     public void BoxOutButtonPressed()
@@ -120,17 +120,17 @@ public class MainMenu : MonoBehaviour {
         PlayerPrefs.SetInt("menu", 0);
         if (LevelSelectMenu.activeSelf)
         {
-            SimpleUI.Instance.ScaleTo(LevelSelectMenu, new Vector3(0, 0, 0), 0.25f);         
+            SimpleUI.Instance.ScaleTo(LevelSelectMenu, Vector3.zero, 0.25f);         
         }
 
         if (CreditsMenu.activeSelf)
         {
-            SimpleUI.Instance.ScaleTo(CreditsMenu, new Vector3(0, 0, 0), 0.25f);
+            SimpleUI.Instance.ScaleTo(CreditsMenu, Vector3.zero, 0.25f);
         }
 
         if (warningBox.activeSelf)
         {
-            SimpleUI.Instance.ScaleTo(warningBox, new Vector3(0, 0, 0), 0.25f);
+            SimpleUI.Instance.ScaleTo(warningBox, Vector3.zero, 0.25f);
         }
     }
 
@@ -148,19 +148,19 @@ public class MainMenu : MonoBehaviour {
         // The warning box opens in all three cases, and only the message differs.
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
-            SimpleUI.Instance.ScaleTo(warningBox, new Vector3(1, 1, 1), 0.5f);
+            SimpleUI.Instance.ScaleTo(warningBox, Vector3.one, 0.5f);
             message.text = "You need to be connected to the internet";
         }
         else
         {
             if (PlayerPrefs.GetInt("used") != 5)
             {
-                SimpleUI.Instance.ScaleTo(warningBox, new Vector3(1, 1, 1), 0.5f);
+                SimpleUI.Instance.ScaleTo(warningBox, Vector3.one, 0.5f);
                 message.text = "You didn't connect to the internet last time game was played";
             }
             else
             {
-                SimpleUI.Instance.ScaleTo(warningBox, new Vector3(1, 1, 1), 0.5f);
+                SimpleUI.Instance.ScaleTo(warningBox, Vector3.one, 0.5f);
                 
                 message.text = "Game is restored";
             }
