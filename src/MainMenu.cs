@@ -98,8 +98,7 @@ public class MainMenu : MonoBehaviour {
         // Reads the stored total, adds to it and writes it back, so 30 + 20 = 50. Setting "used"
         // to 5 is the mark that RestoreGame checks.
         coinAmount = PlayerPrefs.GetInt("coins");
-        int totalAmount = coinAmount + coins;
-        PlayerPrefs.SetInt("coins", totalAmount);
+        PlayerPrefs.SetInt("coins", coinAmount + coins);
         PlayerPrefs.SetInt("used", 5);
 
 
