@@ -34,7 +34,7 @@ public class ScoreManager : ManagerBase
         score += 1;
         if (score > PlayerPrefs.GetInt("HiScore"))
         {
-            PlayerPrefs.SetInt("HiScore", score - 1);
+            PlayerPrefs.SetInt("HiScore", score);
             
         }
     }

@@ -67,7 +67,7 @@ public class GameTests : SceneTest
         Assert.Equal(-3, player.velocity.x, 1);
         Assert.Equal(0, player.velocity.y, 1);
         RunUntil(() => game.gameState == GameManager.GameState.gameOver);
-        Assert.Equal(score.getScore() - 1, PlayerPrefs.GetInt("HiScore"));
+        Assert.Equal(score.getScore(), PlayerPrefs.GetInt("HiScore"));
         Do("wait 0.5");
         Assert.Equal(0, player.velocity.x);
         Assert.DoesNotContain("Ads: banner hidden", Output);
